@@ -1,0 +1,32 @@
+using System;
+using System.CodeDom.Compiler;
+using MelbeTor.ViewModels;
+using Xamarin.Forms;
+
+namespace MelbeTor.Views
+{
+	public class NotificationsPage : ContentPage
+	{
+		public NotificationsPage ()
+		{
+			InitializeComponent ();
+
+			BindingContext = new NotificationsViewModel ();
+		}
+		void ViewCell_Tapped(object sender, EventArgs e)
+		{
+			ViewCell vc = (ViewCell)sender;
+
+			if (vc.View != null)
+			{
+				vc.View.BackgroundColor = Color.White;
+			}
+		}
+		[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
+		void InitializeComponent()
+		{
+			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof (NotificationsPage));
+		}
+
+		}
+}

@@ -1,0 +1,34 @@
+using System;
+using System.CodeDom.Compiler;
+using MelbeTor.Models;
+using MelbeTor.ViewModels;
+using Xamarin.Forms;
+
+namespace MelbeTor.Views
+{
+	public class PlacesPage : ContentPage
+	{
+		public PlacesPage(PlacesType placesType)
+		{
+			InitializeComponent ();
+			BindingContext = new PlacesViewModel (placesType);
+		}
+
+		void ViewCell_Tapped(object sender, EventArgs e)
+		{
+			ViewCell vc = (ViewCell)sender;
+
+			if (vc.View != null)
+			{
+				vc.View.BackgroundColor = Color.White;
+			}
+		}
+
+		[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
+		void InitializeComponent()
+		{
+			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof (PlacesPage));
+		}
+
+	}
+}

@@ -1,0 +1,29 @@
+using MelbeTor.ViewModels;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MelbeTor.Views
+{
+    public partial class SocialMediaPage : ContentPage
+    {
+        public SocialMediaPage()
+        {
+            SocialMediaViewModel smVM = new SocialMediaViewModel();
+            InitializeComponent();
+            this.BindingContext = smVM;
+        }
+
+        /// <summary>
+        /// Turns the tapped cell's view white; a cell whose View is null is left as it is.
+        /// </summary>
+        void ViewCell_Tapped(object sender, EventArgs e)
+        {
+            var viewCell = (ViewCell)sender;
+            if (viewCell.View != null)
+            {
+                viewCell.View.BackgroundColor = Color.White;
+            }
+        }
+    }
+}
