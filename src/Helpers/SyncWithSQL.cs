@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Plugin.Connectivity;
-using MelbeTor.Utils;
 using Plugin.DeviceInfo;
 using MelbeTor.Models;
 using MelbeTor.WebServices;

@@ -13,6 +13,7 @@ using MelbeTor.Services;
 using MelbeTor.Helpers;
 using Plugin.DeviceInfo;
 using MelbeTor.SQLiteData;
+using MelbeTor.Views;
 
 namespace MelbeTor.Models
 {

@@ -34,7 +34,7 @@ namespace MelbeTor.SQLiteData
             connection.CreateTable<MyPhoto>();
             connection.CreateTable<GalleryModel>();
             connection.CreateTable<NewsModel>();
-            connection.CreateTable<Menu>();
+            connection.CreateTable<Models.Menu>();
             connection.CreateTable<Event>();
             connection.CreateTable<Favorite>();
             connection.CreateTable<EventModel>();
@@ -46,6 +46,7 @@ namespace MelbeTor.SQLiteData
             connection.CreateTable<ScheduleModel>();
             connection.CreateTable<DayModel>();
             connection.CreateTable<CalificationConferencistModel>();
+            connection.CreateTable<CalificationScheduleModel>();
             connection.CreateTable<Notification>();
             connection.CreateTable<Question>();
             connection.CreateTable<Answer>();
@@ -71,6 +72,16 @@ namespace MelbeTor.SQLiteData
         public void Delete<T>(T model)
         {
             connection.Delete(model);
+        }
+
+        public void DeleteAll<T>() where T : class
+        {
+            connection.DeleteAll<T>();
+        }
+
+        public void Save<T>(T model)
+        {
+            connection.InsertOrReplace(model);
         }
 
         /// <summary>

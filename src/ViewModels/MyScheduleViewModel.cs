@@ -6,7 +6,6 @@ namespace MelbeTor.ViewModels
     using Models;
     using Services;
     using SQLiteData;
-    using SQLiteExtends;
     using MelbeTor.Views;
     using System;
     using System.Collections.Generic;

@@ -5,7 +5,6 @@ namespace MelbeTor.ViewModels
     using INotifyProperty;
     using Models;
     using SQLiteData;
-    using SQLiteExtends;
     using MelbeTor.Views;
     using System;
     using System.Collections.Generic;

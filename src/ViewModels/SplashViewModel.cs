@@ -139,7 +139,7 @@ namespace MelbeTor.ViewModels
                                     Settings.EventCode = EventId.ToString();
                                     // The stored menu is cleared before SyncPage opens for this
                                     // event.
-                                    dataService.DeleteAll<Menu>();
+                                    dataService.DeleteAll<Models.Menu>();
                                     IsBusy = false;
 
                                     Application.Current.MainPage = new SyncPage();

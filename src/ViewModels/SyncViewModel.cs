@@ -196,6 +196,8 @@ namespace MelbeTor.ViewModels
                         Progress = 0.82;
                     }
 
+                    dataService.Save(await new ClientWebServices().GetAllMenu(Settings.EventCode));
+
                     var ListGeneralIcons = await _GeneralIconsWebServices.GetAllGeneralIcons(Settings.EventCode);
                     if (ListGeneralIcons.Count > 0)
                     {

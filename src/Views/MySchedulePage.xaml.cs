@@ -1,0 +1,15 @@
+using MelbeTor.Models;
+using MelbeTor.ViewModels;
+using Xamarin.Forms;
+
+namespace MelbeTor.Views
+{
+    public partial class MySchedulePage : ContentPage
+    {
+        public MySchedulePage()
+        {
+            InitializeComponent();
+            this.BindingContext = MyScheduleViewModel.GetInstance();
+        }
+    }
+}
