@@ -60,7 +60,7 @@ namespace MelbeTor.ViewModels
         {
 
             // The stored event logo is preferred. Otherwise the banner of the client's event whose
-            // EventId matches Settings.EventCode is used.
+            // EventCode matches Settings.EventCode is used.
             var eventModel = this.dataService.First<EventModel>(false);
             if (eventModel != null && !string.IsNullOrEmpty(eventModel.LogoSplash))
             {
@@ -82,7 +82,7 @@ namespace MelbeTor.ViewModels
                     var eventId = int.Parse(Settings.EventCode);
                     if (client.Events != null)
                     {
-                        var eventx = client.Events.Where(e => e.EventId == eventId).FirstOrDefault();
+                        var eventx = client.Events.Where(e => e.EventCode == eventId).FirstOrDefault();
                         if(eventx != null)
                         {
                             ImageSource = eventx.BannerImage;

@@ -50,6 +50,7 @@ namespace MelbeTor.Host
             {
                 Constant.UrlGeneralService = url.EndsWith("/") ? url : url + "/";
             }
+            loop.Clear();
             if (loop.Thread != null)
             {
                 return;
@@ -216,6 +217,13 @@ namespace MelbeTor.Host
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
 
         public override void Send(SendOrPostCallback d, object state) => d(state);
+
+        public void Clear()
+        {
+            while (queue.TryTake(out _))
+            {
+            }
+        }
 
         public void Run(TimeSpan quiet, TimeSpan limit)
         {

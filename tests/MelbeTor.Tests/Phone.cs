@@ -44,6 +44,9 @@ namespace MelbeTor.Tests
         protected PhoneTest()
         {
             Host.Phone.SetUp(Path.Combine(Path.GetTempPath(), "melbetor-tests", Guid.NewGuid().ToString("N")));
+            Plugin.Connectivity.CrossConnectivity.Offline = null;
+            Host.Phone.Answers.Clear();
+            Host.Phone.Shown.Clear();
         }
     }
 }
