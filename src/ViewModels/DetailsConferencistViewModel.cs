@@ -77,8 +77,8 @@ namespace MelbeTor.ViewModels
                 _RantingValue = value;
                 OnPropertyChanged("RantingValue");
 
-                // A rating of 0 means no rating and is never stored.
-                if (_RantingValue != 0 && !calificationActive)
+                // A rating of 0 means no rating and is never stored; a speaker is rated once.
+                if (_RantingValue != 0 && !calificationActive && !ReadOnly)
                 {
                     // The device id serves as the user id, so a rating belongs to the device.
                     var userId = CrossDeviceInfo.Current.Id;
@@ -96,6 +96,7 @@ namespace MelbeTor.ViewModels
                     // when a connection is present, and a rating stored offline is not sent later
                     // here.
                     _SQLiteCalificationConferencist.AddCalifications(CalificationModel);
+                    ReadOnly = true;
 
                     if (CrossConnectivity.Current.IsConnected)
                         AddCalification(userId, conferencistId, _RantingValue);

@@ -73,7 +73,7 @@ namespace MelbeTor.ViewModels
                 if (ItemReceived.Count > 0)
                 {
                     // Replaces the collection instead of filling it; the property raises no change
-                    // notice, so a binding to the first instance may not see the new one.
+                    // notice, which is fine here since this runs before the page binds.
                     ListPerson = new ObservableCollection<PersonModel>(ItemReceived);
                 }
                 else
@@ -87,6 +87,7 @@ namespace MelbeTor.ViewModels
                         PersonServices personServices = new PersonServices();
                         List<PersonModel> _ListPerson = await personServices.GetAllPerson(itemEvent.PersonWebService);
                         ListPerson = new ObservableCollection<PersonModel>(_ListPerson);
+                        OnPropertyChanged("ListPerson");
                     }
                     else
                     {

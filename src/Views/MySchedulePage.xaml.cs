@@ -9,7 +9,7 @@ namespace MelbeTor.Views
         public MySchedulePage()
         {
             InitializeComponent();
-            this.BindingContext = MyScheduleViewModel.GetInstance();
+            this.BindingContext = new MyScheduleViewModel();
         }
     }
 }
