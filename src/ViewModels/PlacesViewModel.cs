@@ -1,14 +1,18 @@
 using System.Collections.ObjectModel;
 using MelbeTor.INotifyProperty;
 using MelbeTor.Models;
-using Xamarin.Forms;
 
 namespace MelbeTor.ViewModels
 {
+    /// <summary>
+    /// The places of one category, as it was loaded on PlaceTypesPage.
+    /// </summary>
     public class PlacesViewModel : ObservableBaseObject
     {
         public PlacesViewModel(PlacesType placesType)
         {
+            Title = placesType.Name;
+            Places = new ObservableCollection<Place>(placesType.Places);
         }
 
         public string Title { get; set; }

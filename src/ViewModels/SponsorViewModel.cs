@@ -71,11 +71,12 @@ namespace MelbeTor.ViewModels
                 else
                 {
                     if (!IsBusy) { IsBusy = true; }
-                    // Cached sponsors are appended to ListSponsor in the order the data service
-                    // returns them.
+                    // ListSponsor is refilled with the cached sponsors in the order the data
+                    // service returns them.
                     _listSponsor = dataService.Get<SponsorModel>(false);
                     if (_listSponsor.Count > 0)
                     {
+                        ListSponsor.Clear();
                         foreach (var item in _listSponsor)
                         {
                             ListSponsor.Add(item);

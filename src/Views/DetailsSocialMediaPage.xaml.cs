@@ -1,16 +1,17 @@
-using MelbeTor.Models;
-using MelbeTor.ViewModels;
 using Xamarin.Forms;
 
 namespace MelbeTor.Views
 {
+    /// <summary>
+    /// Shows one of the event's social networks in a WebView, titled with its name.
+    /// </summary>
     public partial class DetailsSocialMediaPage : ContentPage
     {
         public DetailsSocialMediaPage(string url, string name)
         {
             InitializeComponent();
             this.Title = name;
-            this.BindingContext = new { Url = url };
+            socialWeb.Source = url;
         }
     }
 }

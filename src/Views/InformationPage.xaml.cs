@@ -14,6 +14,7 @@ namespace MelbeTor.Views
 		{
 			InitializeComponent();
 			this.BindingContext = _InformationViewModel;
+			LoadView();
 		}
 
 		private void LoadView()
