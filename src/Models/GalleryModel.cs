@@ -5,6 +5,7 @@ using SQLite.Net.Attributes;
 using MelbeTor.Views;
 using Xamarin.Forms;
 using System;
+using Newtonsoft.Json;
 
 namespace MelbeTor.Models
 {
@@ -32,6 +33,7 @@ namespace MelbeTor.Models
 
 
         [Ignore]
+        [JsonIgnore]
         public ImageSource PhotoImage
         {
             get
@@ -67,6 +69,7 @@ namespace MelbeTor.Models
             return GaleryId;
         }
 
+        [JsonIgnore]
         public ICommand SelectPictureCommand
         {
             get

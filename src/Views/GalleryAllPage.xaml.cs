@@ -9,8 +9,8 @@ namespace MelbeTor.Views
         public GalleryAllPage()
         {
             InitializeComponent();
-            // A new GalleryViewModel, separate from the shared instance the other gallery pages
-            // use.
+            // A new GalleryViewModel: its constructor makes it the shared instance that the other
+            // gallery pages get.
             this.BindingContext = new GalleryViewModel();
         }
     }
