@@ -99,14 +99,14 @@ namespace MelbeTor.Host
         /// Runs the app's queued work on this thread until nothing has happened for the quiet
         /// time, or the limit has passed.
         /// </summary>
-        public static void Settle(int quietMilliseconds = 3000, int limitSeconds = 60)
+        public static void Settle(int quietMilliseconds = 3500, int limitSeconds = 60)
         {
             SynchronizationContext.SetSynchronizationContext(loop);
             loop.Run(TimeSpan.FromMilliseconds(quietMilliseconds), TimeSpan.FromSeconds(limitSeconds));
         }
 
         /// <summary>Runs an action on the app's thread, then settles.</summary>
-        public static void Do(Action action, int quietMilliseconds = 3000)
+        public static void Do(Action action, int quietMilliseconds = 3500)
         {
             loop.Post(_ => action(), null);
             Settle(quietMilliseconds);

@@ -42,6 +42,7 @@ namespace MelbeTor.Tests
             CrossConnectivity.Offline = true;
             Phone.Start();
             Phone.Settle();
+            Assert.IsType<MultiEventPage>(Phone.CurrentPage());
             Assert.Contains(MultiEventViewModel.GetInstance().Events, e => e.EventCode == 1001);
 
             Phone.SetUp(Phone.DataFolder + "-new");
