@@ -1,15 +1,11 @@
-using System.Collections.ObjectModel;
 using MelbeTor.INotifyProperty;
-using MelbeTor.Models;
-using Xamarin.Forms;
 
 namespace MelbeTor.ViewModels
 {
+    /// <summary>
+    /// UbicationsPage places the event pin and zooms in its code-behind; nothing is bound yet.
+    /// </summary>
     public class UbicationsViewModel : ObservableBaseObject
     {
-        public UbicationsViewModel()
-        {
-        }
-
     }
 }
