@@ -279,9 +279,10 @@ namespace MelbeTor.ViewModels
                 eventList.Add(even);
             }
 
-            // Only the visible Events collection is sorted by start date; eventList keeps source
-            // order, so clearing the filter shows the unsorted order.
+            // Upcoming events are sorted by start date; eventList holds the same order, so the
+            // filter keeps it.
             activeList = activeList.OrderBy(p => p.StartingDate).ToList();
+            eventList = activeList;
             foreach (var even in activeList)
             {
                 Events.Add(even);
@@ -298,9 +299,10 @@ namespace MelbeTor.ViewModels
                     favoriteList.Add(event1);
                 }
             }
-            // Favourites are shown newest start first, the reverse of upcoming events, while
-            // favoriteList stays in favourite-code order.
+            // Favourites are shown newest start first, the reverse of upcoming events, and
+            // favoriteList holds the same order for the filter.
             favoriteTempList = favoriteTempList.OrderByDescending(p => p.StartingDate).ToList();
+            favoriteList = favoriteTempList;
             Favorites = new ObservableCollection<Event>(favoriteTempList);
             // Collections were replaced rather than modified, so bound views need these
             // notifications to pick up the new instances.

@@ -97,8 +97,8 @@ namespace MelbeTor.ViewModels
                 {
                     #region Delete OldAllInformation
                     // Every table is cleared before any download. If a later call throws, these
-                    // tables stay empty while the catch returns to event selection. Sponsors and
-                    // the event are replaced only when the server returns data for them.
+                    // tables stay empty while the catch returns to event selection. The event is
+                    // replaced only when the server returns data for it.
                     dataService.DeleteAll<ConferencistModel>();
                     dataService.DeleteAll<PublishModel>();
                     dataService.DeleteAll<ScheduleModel>();
@@ -107,6 +107,7 @@ namespace MelbeTor.ViewModels
                     dataService.DeleteAll<VersionsAppModel>();
                     dataService.DeleteAll<NewsModel>();
                     dataService.DeleteAll<GeneralIconsModel>();
+                    dataService.DeleteAll<SponsorModel>();
                     #endregion
 
                     var EventWebServices = new EventWebServices();
@@ -161,7 +162,6 @@ namespace MelbeTor.ViewModels
                     var ListSponsors = await SponsorWebServices.GetAllSponsor(Settings.EventCode);
                     if (ListSponsors.Count >0)
                     {
-                        dataService.DeleteAll<SponsorModel>();
                         dataService.Save<SponsorModel>(ListSponsors);
                         Progress = 0.7;
                     }

@@ -2,6 +2,7 @@ namespace MelbeTor.WebServices
 {
     using MelbeTor.Helpers;
     using MelbeTor.Models;
+    using System;
     using System.Net.Http;
     using System.Text;
     using System.Threading.Tasks;
@@ -16,7 +17,7 @@ namespace MelbeTor.WebServices
         {
             Person data;
 
-            string url = string.Format("{0}Login?Email={1}&Password={2}&EventId={3}", Constant.UrlGeneralService, Email, Password, EventId);
+            string url = string.Format("{0}Login?Email={1}&Password={2}&EventId={3}", Constant.UrlGeneralService, Uri.EscapeDataString(Email), Uri.EscapeDataString(Password), EventId);
 
             using (var httpClient = new HttpClient())
             {
@@ -57,7 +58,7 @@ namespace MelbeTor.WebServices
         {
             Response data;
 
-            string url = string.Format("{0}ChangePassword?PersonId={1}&Password={2}&NewPassword={3}&EventId={4}", Constant.UrlGeneralService, PersonId, Password, NewPassword, EventId);
+            string url = string.Format("{0}ChangePassword?PersonId={1}&Password={2}&NewPassword={3}&EventId={4}", Constant.UrlGeneralService, PersonId, Uri.EscapeDataString(Password), Uri.EscapeDataString(NewPassword), EventId);
 
             using (var httpClient = new HttpClient())
             {

@@ -185,7 +185,9 @@ namespace MelbeTor.Host
             }
             if (page is NavigationPage navigation)
             {
-                navigation.Pushed += (sender, e) => Appear(e.Page);
+                // As on a phone, the page covered by a push disappears, and the page uncovered by a pop appears again.
+                navigation.Pushed += (sender, e) => Appear(e.Page, navigation.Navigation.NavigationStack.Reverse().Skip(1).FirstOrDefault());
+                navigation.Popped += (sender, e) => Appear(navigation.CurrentPage, e.Page);
             }
             if (page == Application.Current?.MainPage)
             {
@@ -193,9 +195,13 @@ namespace MelbeTor.Host
             }
         }
 
-        static void Appear(Page page)
+        static void Appear(Page page, Page hidden = null)
         {
-            loop.Post(_ => ((IPageController)page).SendAppearing(), null);
+            loop.Post(_ =>
+            {
+                ((IPageController)hidden)?.SendDisappearing();
+                ((IPageController)page).SendAppearing();
+            }, null);
         }
 
         internal static void Print(string text)

@@ -1,4 +1,5 @@
 using System.Linq;
+using MelbeTor.Helpers;
 using MelbeTor.Host;
 using MelbeTor.Models;
 using MelbeTor.Services;
@@ -60,6 +61,13 @@ namespace MelbeTor.Tests
 
             var text = Phone.Describe(Assert.IsType<DetailsSponsorPage>(Phone.CurrentPage()));
             Assert.Contains("Patrocinador Apps Ltda..", text);
+
+            // An event with no sponsors keeps none of this one's.
+            Tap("ExitPage");
+            var past = MultiEventViewModel.GetInstance().Past.Single(e => e.EventCode == 1002);
+            Phone.Do(() => past.SelectEventCommand.Execute(null), 1000);
+            Assert.Equal("1002", Settings.EventCode);
+            Assert.Empty(new DataService().Get<SponsorModel>(false));
         }
 
         [Fact]
@@ -70,6 +78,12 @@ namespace MelbeTor.Tests
             Tap("NewsPage");
             var newsPage = Assert.IsType<NewsPage>(Phone.CurrentPage());
             Assert.Equal("Noticias", newsPage.Title);
+            // Each row shows Video and Enlace only when its address is set.
+            var rows = ((ListView)newsPage.Content).TemplatedItems.Cast<ViewCell>().ToList();
+            string Buttons(int newsId) => string.Join(" ", ((StackLayout)((StackLayout)rows.Single(c => ((NewsModel)c.BindingContext).NewsId == newsId).View).Children[2])
+                .Children.Where(b => b.IsVisible).Select(b => ((Button)b).Text));
+            Assert.Equal("Enlace", Buttons(1));
+            Assert.Equal("Video Enlace", Buttons(2));
             var article = ((NewsViewModel)newsPage.BindingContext).NewsList.First(n => n.NewsId == 2);
             Phone.Do(() => article.SelectedNewsCommand.Execute(null), 1000);
 

@@ -59,10 +59,12 @@ namespace MelbeTor.Tests
             Phone.Settle();
             var lists = MultiEventViewModel.GetInstance();
 
-            Assert.Equal(new[] { 1001, 1003, 1004 }, lists.Events.Select(e => e.EventCode).OrderBy(c => c));
+            Assert.Equal(new[] { 1001, 1004, 1003 }, lists.Events.Select(e => e.EventCode));
             Assert.Equal(new[] { 1002 }, lists.Past.Select(e => e.EventCode));
             lists.FilterEvent = "CUMBRE";
             Assert.Equal(new[] { 1003 }, lists.Events.Select(e => e.EventCode));
+            lists.FilterEvent = "";
+            Assert.Equal(new[] { 1001, 1004, 1003 }, lists.Events.Select(e => e.EventCode));
             lists.FilterPast = "cumbre";
             Assert.Empty(lists.Past);
         }

@@ -83,6 +83,12 @@ namespace MelbeTor.Tests
             said = Said(() => Select(answers.ListAnswers[0]));
             Assert.Contains("ya respondió", said);
             Assert.Null(new DataService().Find<QuestionAnswer>(1, false));
+
+            // Going back reloads the questions.
+            Phone.Do(() => questions.ListQuestions.Clear(), 100);
+            Phone.Do(() => App.Navigator.SendBackButtonPressed(), 1000);
+            Assert.IsType<QuestionsPage>(Phone.CurrentPage());
+            Assert.Equal(2, questions.ListQuestions.Count);
         }
 
         [Fact]
@@ -146,20 +152,20 @@ namespace MelbeTor.Tests
             Click(configuration, "Cambiar contraseña");
             var password = (ChangePasswordViewModel)Assert.IsType<ChangePasswordPage>(Phone.CurrentPage()).BindingContext;
             password.CurrentPassword = "carla123";
-            password.NewPassword = "carla456";
+            password.NewPassword = "carla#&%+456";
             password.ConfirmPassword = "carla465";
             Assert.Contains("no coinciden", Said(() => Phone.Do(() => password.ChangePasswordCommand.Execute(null), 1000)));
-            password.ConfirmPassword = "carla456";
+            password.ConfirmPassword = "carla#&%+456";
             try
             {
                 Assert.Contains("actualizada", Said(() => Phone.Do(() => password.ChangePasswordCommand.Execute(null), 1000)));
                 var login = new LoginWebServices();
-                Assert.NotNull(OnServer(() => login.Login("carla@example.org", "carla456", "1001")));
+                Assert.NotNull(OnServer(() => login.Login("carla@example.org", "carla#&%+456", "1001")));
                 Assert.Null(OnServer(() => login.Login("carla@example.org", "carla123", "1001")));
             }
             finally
             {
-                OnServer(() => new LoginWebServices().ChangePassword("3", "carla456", "carla123", "1001"));
+                OnServer(() => new LoginWebServices().ChangePassword("3", "carla#&%+456", "carla123", "1001"));
             }
         }
 
