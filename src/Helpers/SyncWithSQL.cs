@@ -59,9 +59,14 @@ namespace MelbeTor.Helpers
 						listVesionLocal = listVersionsServer;
 					}
 
+					// A local list of another length is matched to the server's entities: an
+					// entity with no local version counts as changed, so the compare below runs.
+					if (listVesionLocal.Count != listVersionsServer.Count) {
+						listVesionLocal = listVersionsServer.Select (s => listVesionLocal.Find (l => l.EntityModel == s.EntityModel) ?? new VersionsAppModel { EntityModel = s.EntityModel }).ToList ();
+					}
+
 					if (listVersionsServer != null && listVesionLocal != null) {
-						// When the two lists differ in length, no entity data is fetched. The
-						// server versions are stored and all flags are cleared.
+						// After the matching above the two lists have the same length.
 						if (listVesionLocal.Count == listVersionsServer.Count) {
 
 							if (listVersionsServer.Count > 0 && listVesionLocal.Count > 0) {

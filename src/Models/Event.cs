@@ -200,10 +200,11 @@ namespace MelbeTor.Models
             // EventCode is stored before the change check so that SyncPage and Splash2Page read
             // the chosen event.
             Settings.EventCode = EventCode.ToString();
-            // Switching to a different event requires a connection, because its menus must be
-            // synced again: the old Menu rows are deleted and SyncPage loads the new ones.
-            // EventPrevious is updated only once the connection is confirmed.
-            if (Settings.EventPrevious != EventCode.ToString())
+            // Switching to a different event, or re-entering one with no stored rows, requires a
+            // connection, because its menus must be synced again: the old Menu rows are deleted
+            // and SyncPage loads the new ones. EventPrevious is updated only once the connection
+            // is confirmed.
+            if (Settings.EventPrevious != EventCode.ToString() || eventLocal.Count == 0)
             {
                 if (!connection.IsSuccess)
                 {

@@ -121,7 +121,7 @@ namespace MelbeTor.SQLiteData
                 return (T)connection.GetAllWithChildren<T>().
                     FirstOrDefault(m => m.GetHashCode() == pk);
             else
-                return (T)connection.Table<T>().
+                return (T)connection.Table<T>().ToList().
                     FirstOrDefault(m => m.GetHashCode() == pk);
         }
 

@@ -145,12 +145,13 @@ namespace MelbeTor.ViewModels
 
                 var connection = await apiService.CheckConnection();
 
-                // While Settings.SyncConferencist is true this method calls itself again without
-                // waiting, and returns.
+                // While Settings.SyncConferencist is true this method calls itself again every half
+                // second, and returns.
                 if (Settings.SyncConferencist)
                 {
                     if (!IsBusy)
                         IsBusy = true;
+                    await System.Threading.Tasks.Task.Delay(500);
                     LoadConferencist();
                     return;
                 }

@@ -20,9 +20,9 @@ namespace MelbeTor.ViewModels
         #region Attributes
 
         private DataService dataService;
-        private List<Event> eventList;
-        private List<Event> pastList;
-        private List<Event> favoriteList;
+        private List<Event> eventList = new List<Event>();
+        private List<Event> pastList = new List<Event>();
+        private List<Event> favoriteList = new List<Event>();
         private string filterEvent;
         private string filterPast;
         private string filterFavorite;
@@ -70,8 +70,8 @@ namespace MelbeTor.ViewModels
             {
                 filterEvent = value;
                 OnPropertyChanged(nameof(FilterEvent));
-                // Each assignment refilters immediately; setting a filter before FillLists has run
-                // finds a null list.
+                // Each assignment refilters immediately; before FillLists has run the lists are
+                // empty.
                 SearchEvent();
             }
         }

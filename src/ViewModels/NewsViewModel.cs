@@ -74,14 +74,15 @@ namespace MelbeTor.ViewModels
             List<NewsModel> myPlaceTypes = null; 
 
             var connection = await this.apiService.CheckConnection();
-            // While SyncNews is true, the method starts itself again and re-checks the connection
-            // on each pass. It stops once the flag turns false.
+            // While SyncNews is true, the method starts itself again every half second and
+            // re-checks the connection on each pass. It stops once the flag turns false.
             if (Helpers.Settings.SyncNews == true)
             {
                 if (!IsRefreshing)
                 {
                     IsRefreshing = true;
                 }
+                await System.Threading.Tasks.Task.Delay(500);
                  LoadNews();
                 return;
             }

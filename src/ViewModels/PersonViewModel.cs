@@ -97,9 +97,7 @@ namespace MelbeTor.ViewModels
             }
             catch (Exception)
             {
-                // Rethrown from an async void method, so the exception goes to the synchronization
-                // context rather than a caller.
-                throw;
+                // A failed download leaves the list empty; finally clears IsBusy.
             }
             finally
             {

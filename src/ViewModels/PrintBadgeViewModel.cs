@@ -212,9 +212,9 @@ namespace MelbeTor.ViewModels
                                                 // location.
                                                 await Task.Delay(1000);
                                                 var result = await _Service.GetPrintByUser(Settings.PersonId, Settings.EventCode);
-                                                // No null check on this second result; a null
-                                                // response throws and is swallowed by the catch.
-                                                if (!string.IsNullOrEmpty(result.NamePrint))
+                                                // A null second result reports success without
+                                                // a location.
+                                                if (!string.IsNullOrEmpty(result?.NamePrint))
                                                 {
                                                     await Application.Current.MainPage.DisplayAlert(Lenguages.Title, $"Solicitud de impresión enviada con exito, puede recoger su escarapela en la {result.NamePrint}", Lenguages.Accept);
                                                 }

@@ -209,7 +209,7 @@ namespace MelbeTor.ViewModels
                             BarBackgroundColor = Color.FromHex("#0032A0"),
                             BarTextColor = Color.White
                         };
-                        IsBusy = true;
+                        IsBusy = false;
                         Xamarin.Forms.Application.Current.MainPage = page;
                         return;
                     }

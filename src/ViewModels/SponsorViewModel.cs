@@ -65,6 +65,8 @@ namespace MelbeTor.ViewModels
                 if (Settings.SyncSponsor)
                 {
                     if (!IsBusy) { IsBusy = true; }
+                    // The sync is still downloading the sponsors: look again in half a second.
+                    await System.Threading.Tasks.Task.Delay(500);
                     LoadSponsor();
                     return;
                 }

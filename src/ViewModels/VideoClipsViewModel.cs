@@ -72,7 +72,7 @@ namespace MelbeTor.ViewModels
             }
             catch (Exception)
             {
-                throw;
+                IsBusy = false;
             }
         }
     }

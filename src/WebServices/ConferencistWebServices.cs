@@ -89,7 +89,7 @@ namespace MelbeTor.WebServices
 
             // Only Id and EventId are used by the format; the third argument, the hash code, has
             // no placeholder and is ignored.
-            string url = string.Format("{0}AddConferencist?EventId={1}/{2}", Constant.UrlGeneralService, Id, EventId, Model.GetHashCode());
+            string url = string.Format("{0}AddConferencist?id={1}&EventId={2}", Constant.UrlGeneralService, Id, EventId, Model.GetHashCode());
 
             using (var Client = new HttpClient())
             {
@@ -110,8 +110,8 @@ namespace MelbeTor.WebServices
 
             var content = new StringContent(JsonConvert.SerializeObject(Model), Encoding.UTF8, "application/json");
 
-            // The hash code argument fills {3}, so the path suffix varies per model instance.
-            string url = string.Format("{0}GetConferencistById?id={1}&EventId={2}/{3}", Constant.UrlGeneralService, Id, EventId, Model.GetHashCode());
+            // The hash code argument has no placeholder and is ignored.
+            string url = string.Format("{0}ModifyConferencist?id={1}&EventId={2}", Constant.UrlGeneralService, Id, EventId, Model.GetHashCode());
 
             using (var Client = new HttpClient())
             {

@@ -158,11 +158,11 @@ public static class StandInServer
             var c = Of("Conferencists", K(r)).FirstOrDefault(o => I(o, "ConferencistId") == QI(r, "id"));
             return c == null ? null : Strip(c, "EventId");
         }));
-        // PUT GetConferencistById?id=<id>&EventId=<K>/<id> updates; PUT AddConferencist?EventId=<id>/<K> adds.
-        app.MapPut("/GetConferencistById", async (HttpRequest r) =>
+        // PUT ModifyConferencist?id=<id>&EventId=<K> updates; PUT AddConferencist?id=<id>&EventId=<K> adds.
+        app.MapPut("/ModifyConferencist", async (HttpRequest r) =>
         {
             var body = await Body(r);
-            var (k, id) = Pair(Q(r, "EventId"));
+            int k = K(r), id = QI(r, "id") ?? -1;
             lock (gate)
             {
                 var c = Of("Conferencists", k).FirstOrDefault(o => I(o, "ConferencistId") == id);
@@ -175,7 +175,7 @@ public static class StandInServer
         app.MapPut("/AddConferencist", async (HttpRequest r) =>
         {
             var body = await Body(r);
-            var (id, k) = Pair(Q(r, "EventId"));
+            int k = K(r), id = QI(r, "id") ?? -1;
             lock (gate)
             {
                 if (body == null || Event(k) == null) return Results.NotFound();
@@ -335,13 +335,6 @@ public static class StandInServer
     }
     static int? QI(HttpRequest r, string name) => int.TryParse(Q(r, name)?.Trim(), out var v) ? v : null;
     static int K(HttpRequest r) => QI(r, "EventId") ?? -1;
-
-    /// <summary>"A/B" (both ints) → (A, B); anything else → (-1, -1).</summary>
-    static (int, int) Pair(string s)
-    {
-        var parts = (s ?? "").Split('/');
-        return parts.Length == 2 && int.TryParse(parts[0].Trim(), out var a) && int.TryParse(parts[1].Trim(), out var b) ? (a, b) : (-1, -1);
-    }
 
     static async Task<JsonObject> Body(HttpRequest r)
     {

@@ -55,6 +55,8 @@ namespace MelbeTor.Tests
 
             Tap("SponsorPage");
             var sponsors = (SponsorViewModel)Assert.IsType<SponsorPage>(Phone.CurrentPage()).BindingContext;
+            // A refresh while the sync is downloading the sponsors waits for it to end.
+            SyncUntilLater(() => Settings.SyncSponsor = true, () => Settings.SyncSponsor = false);
             Phone.Do(() => sponsors.RefreshCommand.Execute(null), 1000);
             Assert.Equal(new[] { "Nubes S.A.", "Apps Ltda." }, sponsors.ListSponsor.Select(s => s.Name));
             Phone.Do(() => sponsors.SelectedSponsor = sponsors.ListSponsor.First(s => s.Name == "Apps Ltda."), 1000);
@@ -78,6 +80,8 @@ namespace MelbeTor.Tests
             Tap("NewsPage");
             var newsPage = Assert.IsType<NewsPage>(Phone.CurrentPage());
             Assert.Equal("Noticias", newsPage.Title);
+            SyncUntilLater(() => Settings.SyncNews = true, () => Settings.SyncNews = false);
+            Phone.Do(() => ((NewsViewModel)newsPage.BindingContext).RefreshCommand.Execute(null), 1000);
             // Each row shows Video and Enlace only when its address is set.
             var rows = ((ListView)newsPage.Content).TemplatedItems.Cast<ViewCell>().ToList();
             string Buttons(int newsId) => string.Join(" ", ((StackLayout)((StackLayout)rows.Single(c => ((NewsModel)c.BindingContext).NewsId == newsId).View).Children[2])
@@ -133,6 +137,21 @@ namespace MelbeTor.Tests
             Phone.Do(() => clips.SelectedVideo = clips.ListVideoClips[0], 500);
 
             Assert.Contains("[abre] https://www.youtube.com/watch?v=dQw4w9WgXcQ", Phone.Shown);
+
+            // With the server out of reach the page stays, empty and no longer busy.
+            var server = Constant.UrlGeneralService;
+            Constant.UrlGeneralService = "http://127.0.0.1:9/";
+            try
+            {
+                Tap("VideoClipsPage");
+            }
+            finally
+            {
+                Constant.UrlGeneralService = server;
+            }
+            var failed = (VideoClipsViewModel)Assert.IsType<VideoClipsPage>(Phone.CurrentPage()).BindingContext;
+            Assert.Empty(failed.ListVideoClips);
+            Assert.False(failed.IsBusy);
         }
 
         [Fact]
@@ -243,6 +262,13 @@ namespace MelbeTor.Tests
             var congress = MultiEventViewModel.GetInstance().Events.First(e => e.EventCode == 1001);
             Phone.Do(() => congress.SelectEventCommand.Execute(null), 1000);
             Assert.IsType<MasterPage>(Application.Current.MainPage);
+        }
+
+        /// <summary>Sets a sync flag as the event refresh does while it downloads, and clears it 1.5 s later.</summary>
+        internal static void SyncUntilLater(System.Action set, System.Action clear)
+        {
+            set();
+            System.Threading.Tasks.Task.Delay(1500).ContinueWith(_ => clear());
         }
 
         /// <summary>Taps the home-menu entry that opens the given RootPage.</summary>

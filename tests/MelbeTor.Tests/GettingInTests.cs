@@ -67,6 +67,16 @@ namespace MelbeTor.Tests
             Assert.Equal(new[] { 1001, 1004, 1003 }, lists.Events.Select(e => e.EventCode));
             lists.FilterPast = "cumbre";
             Assert.Empty(lists.Past);
+
+            // Offline with no stored client the lists stay empty, filtered or not.
+            Phone.SetUp(Phone.DataFolder + "-new");
+            CrossConnectivity.Offline = true;
+            Phone.Do(() => Application.Current.MainPage = new NavigationPage(new MultiEventTabbedPage()), 500);
+            lists = MultiEventViewModel.GetInstance();
+            lists.FilterEvent = "CUMBRE";
+            lists.FilterPast = "";
+            lists.FilterFavorite = "c";
+            Assert.Empty(lists.Events.Concat(lists.Past).Concat(lists.Favorites));
         }
 
         [Fact]
@@ -84,6 +94,14 @@ namespace MelbeTor.Tests
 
             Phone.Do(() => Menu("InformationPage").Column1Command.Execute(null), 1000);
             Assert.IsType<InformationPage>(App.Navigator.CurrentPage);
+
+            // Tapping the same event again when its stored rows are gone downloads it again.
+            new DataService().DeleteAll<EventModel>();
+            Phone.Do(() => Application.Current.MainPage = new NavigationPage(new MultiEventTabbedPage()));
+            var again = MultiEventViewModel.GetInstance().Events.First(e => e.EventCode == 1001);
+            Phone.Do(() => again.SelectEventCommand.Execute(null));
+            Assert.IsType<MasterPage>(Application.Current.MainPage);
+            Assert.Equal("1001", new DataService().First<EventModel>(false).EventCode);
         }
 
         [Fact]
@@ -125,6 +143,8 @@ namespace MelbeTor.Tests
             var stored = dataService.First<EventModel>(false);
             stored.LogoSplash = null;
             dataService.Update(stored);
+            // The phone's version list is one entity short of the server's.
+            dataService.Delete(dataService.Get<VersionsAppModel>(false).First(v => v.EntityModel == "Menu"));
             var speakers = new ConferencistWebServices();
             Assert.True(Task.Run(() => speakers.AddConferencist(91, 1003, new ConferencistModel { ConferencistId = 91, Name = "Nuevo" })).Result);
             Phone.Start();

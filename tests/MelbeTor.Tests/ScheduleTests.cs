@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using MelbeTor.Helpers;
 using MelbeTor.Host;
 using MelbeTor.Models;
 using MelbeTor.Services;
@@ -154,6 +155,7 @@ namespace MelbeTor.Tests
         public void SpeakersAreGroupedByInitialSearchedAndOpened()
         {
             EnterCongress();
+            EventModulesTests.SyncUntilLater(() => Settings.SyncConferencist = true, () => Settings.SyncConferencist = false);
             var speakers = Assert.IsType<ConferencistGroupPage>(Open("ConferencistPage"));
             var groups = () => Find<ListView>(speakers).ItemsSource.Cast<GroupResult>().Select(g => g.Key).ToArray();
             Assert.Equal(new object[] { "A", "M", "S" }, groups());
@@ -210,8 +212,20 @@ namespace MelbeTor.Tests
         public void ParticipantsNotStoredAreFetchedAndShown()
         {
             EnterCongress();
-            new DataService().DeleteAll<PersonModel>();
+            var dataService = new DataService();
+            dataService.DeleteAll<PersonModel>();
 
+            // With the participants' service out of reach the page stays, empty and no longer busy.
+            var stored = dataService.First<EventModel>(false);
+            var address = stored.PersonWebService;
+            stored.PersonWebService = "http://127.0.0.1:9/GetAllPerson";
+            dataService.Update(stored);
+            var failed = (PersonViewModel)Open("ParticipantsPage").BindingContext;
+            Assert.Empty(failed.ListPerson);
+            Assert.False(failed.IsBusy);
+
+            stored.PersonWebService = address;
+            dataService.Update(stored);
             var participants = Open("ParticipantsPage");
             Assert.Equal(new[] { "Ana Gómez", "Bruno Díaz", "Carla Ruiz" }, Texts(participants, "CompleteNames"));
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using MelbeTor.Models;
 using MelbeTor.WebServices;
 using Xunit;
 
@@ -25,6 +26,12 @@ namespace MelbeTor.Tests
             var again = await badges.AddPrintBadge("6", "6", "1002", "1002");
             Assert.Equal(3, again.Code);
             Assert.Equal(printer, again.Message);
+
+            var speakers = new ConferencistWebServices();
+            Assert.True(await speakers.AddConferencist(93, 1002, new ConferencistModel { ConferencistId = 93, Name = "Nueva" }));
+            Assert.True(await speakers.ModifyConferencist(93, 1002, new ConferencistModel { ConferencistId = 93, Name = "Nueva Ponente" }));
+            Assert.Equal("Nueva Ponente", (await speakers.GetConferencistById(93, 1002)).Name);
+            Assert.Null(await speakers.GetConferencistById(93, 1001));
         }
     }
 }
