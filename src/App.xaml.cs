@@ -48,8 +48,7 @@ namespace MelbeTor
             // Only a repeat launch can reuse stored data; a first launch always shows SplashPage.
             if (Settings.SecondTime)
             {
-                var list = new SQLiteEvent();
-                var events = list.GetEvent();
+                var events = new SQLiteEvent().GetEvent();
 
                 // Cached events count only when the current event code matches the previous one;
                 // otherwise SplashPage is shown.

@@ -118,10 +118,10 @@ namespace MelbeTor.SQLiteData
         public T Find<T>(int pk, bool WithChildren) where T : class
         {
             if (WithChildren)
-                return (T)connection.GetAllWithChildren<T>().
+                return connection.GetAllWithChildren<T>().
                     FirstOrDefault(m => m.GetHashCode() == pk);
             else
-                return (T)connection.Table<T>().ToList().
+                return connection.Table<T>().ToList().
                     FirstOrDefault(m => m.GetHashCode() == pk);
         }
 
