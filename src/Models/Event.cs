@@ -19,7 +19,7 @@ namespace MelbeTor.Models
 {
     /// <summary>
     /// An event shown in the multi-event list, stored in SQLite, with commands to enter it or
-    /// remove it from favourites. The services and sw are plain fields without column attributes.
+    /// remove it from favourites. The services and isSelecting are plain fields without column attributes.
     /// </summary>
     public class Event
     {
@@ -34,7 +34,7 @@ namespace MelbeTor.Models
         /// Re-entry guard for SelectEvent: while set, further taps are ignored. Every return path
         /// after it is set must clear it again.
         /// </summary>
-        private bool sw;
+        private bool isSelecting;
 
         [PrimaryKey]
         public int EventId { get; set; }
@@ -160,12 +160,12 @@ namespace MelbeTor.Models
                 return;
             }
 
-            if (sw)
+            if (isSelecting)
             {
                 return;
             }
 
-            sw = true;
+            isSelecting = true;
             var favorite = dataService.Find<Favorite>(EventCode, false);
             if (favorite == null)
             {
@@ -185,7 +185,7 @@ namespace MelbeTor.Models
             // session is cleared and the user stays on the list.
             if (eventLocal.Count == 0 && !connection.IsSuccess)
             {
-                sw = false;
+                isSelecting = false;
                 MultiEventViewModel.GetInstance().IsRunning = false;
                 await dialogService.ShowMessage("Información", "No podemos sincronizar este evento Verifica la conexión a internet y intenta de nuevo ");
                 Settings.IsRemembered = false;
@@ -208,7 +208,7 @@ namespace MelbeTor.Models
             {
                 if (!connection.IsSuccess)
                 {
-                    sw = false;
+                    isSelecting = false;
                     MultiEventViewModel.GetInstance().IsRunning = false;
                     await Application.Current.MainPage.DisplayAlert("Información", "No podemos sincronizar este evento Verifica la conexión a internet y intenta de nuevo ", Lenguages.Accept);
       
@@ -256,7 +256,7 @@ namespace MelbeTor.Models
             // above leaves them as they were.
             Settings.SecondTime = true;
             Settings.HasEnterEvent = true;
-            sw = false;
+            isSelecting = false;
             
         }
 

@@ -273,9 +273,9 @@ namespace MelbeTor.ViewModels
         public DetailsConferencistViewModel(ConferencistModel Model)
         {
 
-            DataService mg = new DataService();
+            DataService dataService = new DataService();
 
-            var icons = mg.Get<GeneralIconsModel>(false);
+            var icons = dataService.Get<GeneralIconsModel>(false);
 
             if (icons.Count > 0)
             {
@@ -359,9 +359,9 @@ namespace MelbeTor.ViewModels
             {
                 IsBusy = true;
 
-                ScheduleWebServices apiService = new ScheduleWebServices();
+                ScheduleWebServices scheduleWebServices = new ScheduleWebServices();
 
-                var myList = await apiService.GetScheduleByConferencist(ConferencistId, Settings.EventCode);
+                var myList = await scheduleWebServices.GetScheduleByConferencist(ConferencistId, Settings.EventCode);
 
                 // When the list is empty, ListVisible keeps its default of false.
                 if (myList.Count > 0)

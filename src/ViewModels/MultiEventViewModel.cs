@@ -292,11 +292,11 @@ namespace MelbeTor.ViewModels
             {
                 // Only the first event with a matching code is taken; a duplicated favourite code
                 // adds the same event twice.
-                var event1 = client.Events.Where(e => e.EventCode == favoriteCode.FavoriteId).FirstOrDefault();
-                if (event1 != null)
+                var favoriteEvent = client.Events.Where(e => e.EventCode == favoriteCode.FavoriteId).FirstOrDefault();
+                if (favoriteEvent != null)
                 {
-                    favoriteTempList.Add(event1);
-                    favoriteList.Add(event1);
+                    favoriteTempList.Add(favoriteEvent);
+                    favoriteList.Add(favoriteEvent);
                 }
             }
             // Favourites are shown newest start first, the reverse of upcoming events, and

@@ -71,7 +71,7 @@ namespace MelbeTor.ViewModels
         async void LoadNews()
         {
             this.IsRefreshing = true;
-            List<NewsModel> myPlaceTypes = null; 
+            List<NewsModel> myNews = null; 
 
             var connection = await this.apiService.CheckConnection();
             // While SyncNews is true, the method starts itself again every half second and
@@ -93,10 +93,10 @@ namespace MelbeTor.ViewModels
                     IsRefreshing = true;
                 }
                 // Any stored rows are shown without contacting the server.
-                myPlaceTypes = this.dataService.Get<NewsModel>(false);
-                if (myPlaceTypes.Count > 0)
+                myNews = this.dataService.Get<NewsModel>(false);
+                if (myNews.Count > 0)
                 {
-                    this.NewsList = new ObservableCollection<NewsModel>(myPlaceTypes);
+                    this.NewsList = new ObservableCollection<NewsModel>(myNews);
                     this.IsRefreshing = false;
                     return;
                 }

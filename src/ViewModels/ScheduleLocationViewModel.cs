@@ -49,15 +49,15 @@ namespace MelbeTor.ViewModels
         /// The argument is a day description, not a venue. It is used both as the page title and as
         /// the filter.
         /// </summary>
-        public ScheduleLocationViewModel(string SelectedLocation)
+        public ScheduleLocationViewModel(string dayDescription)
         {
             ListLoCationBySchedules = new ObservableCollection<ScheduleModel>();
-            LocationTitle = "AGENDA "+ SelectedLocation;
-            this.Title = SelectedLocation;
-            LoadLocatiosByScheduls(SelectedLocation);
+            LocationTitle = "AGENDA "+ dayDescription;
+            this.Title = dayDescription;
+            LoadLocatiosByScheduls(dayDescription);
         }
 
-        private void LoadLocatiosByScheduls(string Locations)
+        private void LoadLocatiosByScheduls(string dayDescription)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace MelbeTor.ViewModels
                     // The day match ignores case and surrounding spaces, so " lunes" matches
                     // "LUNES". Sorting before grouping puts venues in alphabetical order. Each
                     // group keeps only its first session as the venue's row.
-                    var _ListGroupByDayHotel = source.FindAll(p => p.DayDescription.Trim().ToUpper().Equals(Locations.Trim().ToUpper()
+                    var _ListGroupByDayHotel = source.FindAll(p => p.DayDescription.Trim().ToUpper().Equals(dayDescription.Trim().ToUpper()
                     )).OrderBy(p => p.LocationDescription).GroupBy(p => p.LocationDescription).Select(grp => grp.ToList()).ToList();
                     foreach (var item in _ListGroupByDayHotel)
                     {

@@ -96,19 +96,19 @@ namespace MelbeTor.ViewModels
         /// </summary>
         public async void LoadClient()
         {
-            var response1 = await apiService.CheckConnection();
+            var connection = await apiService.CheckConnection();
             try
             {
-                if (response1.IsSuccess)
+                if (connection.IsSuccess)
                 {
 
                     IsBusy = true;
-                    ClientWebServices cws = new ClientWebServices();
+                    ClientWebServices clientWebServices = new ClientWebServices();
                     // Both keys are read from the application resource dictionary. A missing key
                     // throws, and the outer catch shows the generic error toast.
                     var clientId = Application.Current.Resources["CompanyId"].ToString();
                     var Multievent = Application.Current.Resources["MultiEvent"].ToString();
-                    Client = await cws.GetSplasByClient(clientId);
+                    Client = await clientWebServices.GetSplasByClient(clientId);
 
                     if (Client != null)
                     {
@@ -119,14 +119,14 @@ namespace MelbeTor.ViewModels
                         // takes the else branch.
                         if (Multievent == "1")
                         {
-                            int connectio = 0;
+                            int syncFailed = 0;
 
                             try
                             {
-                                // A failure here or while building the next page sets connectio.
+                                // A failure here or while building the next page sets syncFailed.
                                 // The user then sees the sync message instead of the generic
                                 // error.
-                                var ClientAll = await cws.GetClient(clientId);
+                                var ClientAll = await clientWebServices.GetClient(clientId);
                                 await Task.Delay(2000);
                                 // With exactly one event, the chooser is skipped. That event's
                                 // EventCode becomes both the previous and the current event.
@@ -162,12 +162,12 @@ namespace MelbeTor.ViewModels
                             }
                             catch (Exception)
                             {
-                                connectio = 1;
+                                syncFailed = 1;
                             }
 
                             // This is reached only when the inner try threw. Clearing the flags
                             // means the event is not treated as already entered.
-                            if (connectio == 1)
+                            if (syncFailed == 1)
                             {
                                 Settings.SecondTime = false;
                                 Settings.HasEnterEvent = false;
@@ -226,8 +226,7 @@ namespace MelbeTor.ViewModels
             }
             catch (Exception)
             {
-                string connec = "Ocurrio un error";
-                DependencyService.Get<IMessage>().LongAlert(connec);
+                DependencyService.Get<IMessage>().LongAlert("Ocurrio un error");
             }
         }
 

@@ -82,10 +82,10 @@ namespace MelbeTor.ViewModels
                     var eventId = int.Parse(Settings.EventCode);
                     if (client.Events != null)
                     {
-                        var eventx = client.Events.Where(e => e.EventCode == eventId).FirstOrDefault();
-                        if(eventx != null)
+                        var clientEvent = client.Events.Where(e => e.EventCode == eventId).FirstOrDefault();
+                        if(clientEvent != null)
                         {
-                            ImageSource = eventx.BannerImage;
+                            ImageSource = clientEvent.BannerImage;
                             await System.Threading.Tasks.Task.Delay(2000);
                             AsyncHelpers.RunSync(() => { return SyncronizeTable(); });
                         }
@@ -98,8 +98,8 @@ namespace MelbeTor.ViewModels
 
             // The event is read again after the sync so EventStateId reflects the fresh row. State
             // 2 requires a login unless the user chose to be remembered.
-            var eventmodel1 = this.dataService.First<EventModel>(false);
-            if (eventmodel1!=null && eventmodel1.EventStateId == 2)
+            var eventAfterSync = this.dataService.First<EventModel>(false);
+            if (eventAfterSync!=null && eventAfterSync.EventStateId == 2)
             {
                
                 if (!Settings.IsRemembered)

@@ -7,11 +7,11 @@ namespace MelbeTor.Views
 {
 	public partial class ScheduleLocationPage : ContentPage
 	{
-		public ScheduleLocationPage(string SelectedLocations)
+		public ScheduleLocationPage(string dayDescription)
 		{
 			InitializeComponent();
-			// SelectedLocations is passed unchanged to ScheduleLocationViewModel.
-			this.BindingContext = new ScheduleLocationViewModel(SelectedLocations);
+			// dayDescription is passed unchanged to ScheduleLocationViewModel.
+			this.BindingContext = new ScheduleLocationViewModel(dayDescription);
 		}
 
 		/// <summary>
