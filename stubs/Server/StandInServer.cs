@@ -1,5 +1,5 @@
 // Stand-in for the event's REST server (not the real one). It answers every endpoint the MelbeTor app calls,
-// with the URLs exactly as the app formats them (inventory/api.md), from seed.json held in memory: writes change
+// with the URLs exactly as the app formats them, from seed.json held in memory: writes change
 // that state so later reads show them; nothing is persisted. JSON names are the app models' property names.
 using System.Globalization;
 using System.Net;
@@ -105,7 +105,7 @@ public static class StandInServer
         foreach (var (path, col) in Lists)
             app.MapGet("/" + path, (HttpRequest r) => L(() => Rows(Of(col, K(r)))));
 
-        // Client (M1, M2).
+        // Client.
         app.MapGet("/GetSplasByClient", (HttpRequest r) => L(() =>
         {
             var c = Col("Clients").OfType<JsonObject>().FirstOrDefault(o => I(o, "ClientId") == QI(r, "ClientId"));
@@ -121,7 +121,7 @@ public static class StandInServer
             return o;
         }));
 
-        // Event and versions (E1-E3).
+        // Event and versions.
         app.MapGet("/GetAllEvent", (HttpRequest r) => L(() =>
             new JsonArray(Of("Events", K(r)).Select(e => (JsonNode)AsEventModel(r, e)).ToArray())));
         app.MapGet("/GetVersionsByEntity", (HttpRequest r) => L(() =>
@@ -130,7 +130,7 @@ public static class StandInServer
             return v == null ? null : Strip(v, "EventId");
         }));
 
-        // Speakers (E4-E9).
+        // Speakers.
         app.MapGet("/GetAddCalificationByConferencist", (HttpRequest r) => L(() => Rate(r, "ConferencistRatings", "ConferencistId")));
         app.MapGet("/GetAddCalificationBySchedule", (HttpRequest r) => L(() => Rate(r, "ScheduleRatings", "ScheduleId")));
         JsonNode Rate(HttpRequest r, string col, string idName)
@@ -188,7 +188,7 @@ public static class StandInServer
             }
         });
 
-        // Schedules (E10-E13; E10, E11 and E13 above or in Lists).
+        // Schedules by day (the other schedule endpoints are above or in Lists).
         app.MapGet("/GetAllScheduleByDay", (HttpRequest r) => L(() =>
         {
             // Day is sent unescaped, so it is everything between "Day=" and the last "&EventId=".
@@ -200,7 +200,7 @@ public static class StandInServer
                 .OrderBy(s => S(s, "StartingHour"), StringComparer.Ordinal));
         }));
 
-        // Installations (E15): answers exactly true (false for an unknown event).
+        // Installations: answers exactly true (false for an unknown event).
         app.MapGet("/AddInstallationsApp", (HttpRequest r) =>
         {
             lock (gate)
@@ -215,7 +215,7 @@ public static class StandInServer
             }
         });
 
-        // Persons (E16), login and profile.
+        // Persons, login and profile.
         app.MapGet("/GetAllPerson", (HttpRequest r) => L(() =>
             new JsonArray(Of("Persons", K(r)).Select(p => (JsonNode)AsPersonModel(p)).ToArray())));
         app.MapGet("/Login", (HttpRequest r) => L(() =>
@@ -286,7 +286,7 @@ public static class StandInServer
             }
         });
 
-        // Badge printing (E21, E22): 1 new request (printer assigned at once), 2 printed at registration,
+        // Badge printing: 1 new request (printer assigned at once), 2 printed at registration,
         // 3 already requested from a device (Message = printer), 0 unknown person or event.
         app.MapGet("/PrintBadge", (HttpRequest r) => L(() =>
         {

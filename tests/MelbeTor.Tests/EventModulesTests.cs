@@ -12,7 +12,7 @@ using Xunit;
 namespace MelbeTor.Tests
 {
     /// <summary>
-    /// The event modules opened from the home menu of event 1001 (jobs J09, J10, J18-J20, J22-J27).
+    /// The event modules opened from the home menu of event 1001.
     /// </summary>
     public class EventModulesTests : PhoneTest
     {
@@ -110,7 +110,7 @@ namespace MelbeTor.Tests
 
             Tap("PlacePage");
             var types = (PlaceTypesViewModel)Assert.IsType<PlaceTypesPage>(Phone.CurrentPage()).BindingContext;
-            // A second download re-saves the places over the stored ones (jobs.md L2).
+            // A second download re-saves the places over the stored ones.
             Phone.Do(() => types.RefreshCommand.Execute(null), 1000);
             Assert.Equal(3, new DataService().Get<Place>(false).Count);
 

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace MelbeTor.Tests
 {
-    /// <summary>Issue 6: schedule, my agenda, speakers and participants (J11-J17), from the home menu of event 1001.</summary>
+    /// <summary>Schedule, my agenda, speakers and participants, from the home menu of event 1001.</summary>
     public class ScheduleTests : PhoneTest
     {
         static void EnterCongress()
