@@ -63,109 +63,109 @@ public static class StandInServer
     static void Map(WebApplication app, JsonObject db, object gate)
     {
         // Every handler runs under one lock: the state is a plain JsonObject.
-        IResult L(Func<JsonNode> f) { lock (gate) return Json(f()); }
-        JsonArray Col(string name) => db[name] as JsonArray ?? (JsonArray)(db[name] = new JsonArray());
-        IEnumerable<JsonObject> Of(string name, int k) => Col(name).OfType<JsonObject>().Where(o => I(o, "EventId") == k);
-        JsonObject Event(int k) => Of("Events", k).FirstOrDefault();
-        JsonObject PersonOf(int k, int? id) => Of("Persons", k).FirstOrDefault(p => I(p, "PersonId") == id);
+        IResult Locked(Func<JsonNode> f) { lock (gate) return Json(f()); }
+        JsonArray Table(string name) => db[name] as JsonArray ?? (JsonArray)(db[name] = new JsonArray());
+        IEnumerable<JsonObject> EventRows(string name, int k) => Table(name).OfType<JsonObject>().Where(o => IntOf(o, "EventId") == k);
+        JsonObject Event(int k) => EventRows("Events", k).FirstOrDefault();
+        JsonObject PersonOf(int k, int? id) => EventRows("Persons", k).FirstOrDefault(p => IntOf(p, "PersonId") == id);
         string PersonUrl(HttpRequest r, int k) => $"{r.Scheme}://{r.Host}/GetAllPerson?EventId={k}";
         JsonObject AsEvent(HttpRequest r, JsonObject e)
         {
             var o = Pick(e, EventKeys);
-            o["PersonWebService"] = PersonUrl(r, I(e, "EventId"));
+            o["PersonWebService"] = PersonUrl(r, IntOf(e, "EventId"));
             return o;
         }
         JsonObject AsEventModel(HttpRequest r, JsonObject e)
         {
             var o = Strip(e, "EventName", "ClientId");
-            o["Name"] = S(e, "EventName");
-            o["EventCode"] = I(e, "EventCode").ToString(CultureInfo.InvariantCulture);
-            o["PersonWebService"] = PersonUrl(r, I(e, "EventId"));
+            o["Name"] = StringOf(e, "EventName");
+            o["EventCode"] = IntOf(e, "EventCode").ToString(CultureInfo.InvariantCulture);
+            o["PersonWebService"] = PersonUrl(r, IntOf(e, "EventId"));
             return o;
         }
         JsonObject AsPersonModel(JsonObject p) => new()
         {
-            ["PersonId"] = I(p, "PersonId"), ["CompleteNames"] = $"{S(p, "Names")} {S(p, "Surnames")}".Trim(),
-            ["Company"] = S(p, "Company"), ["PersonTypeDescription"] = S(p, "PersonTypeDescription"),
-            ["PersonalEmail"] = S(p, "Email"), ["Photo"] = S(p, "Photo"),
+            ["PersonId"] = IntOf(p, "PersonId"), ["CompleteNames"] = $"{StringOf(p, "Names")} {StringOf(p, "Surnames")}".Trim(),
+            ["Company"] = StringOf(p, "Company"), ["PersonTypeDescription"] = StringOf(p, "PersonTypeDescription"),
+            ["PersonalEmail"] = StringOf(p, "Email"), ["Photo"] = StringOf(p, "Photo"),
         };
         JsonArray Rows(IEnumerable<JsonObject> rows) => new(rows.Select(o => (JsonNode)Strip(o, "EventId")).ToArray());
         void Bump(int k, string entity)
         {
-            var v = Of("VersionsApp", k).FirstOrDefault(o => S(o, "EntityModel") == entity);
-            if (v != null) v["Version"] = I(v, "Version") + 1;
+            var v = EventRows("VersionsApp", k).FirstOrDefault(o => StringOf(o, "EntityModel") == entity);
+            if (v != null) v["Version"] = IntOf(v, "Version") + 1;
         }
         void Upsert(string col, JsonObject row, params string[] key)
         {
-            var old = Col(col).OfType<JsonObject>().FirstOrDefault(o => key.All(n => S(o, n) == S(row, n)));
-            if (old != null) Col(col).Remove(old);
-            Col(col).Add(row);
+            var old = Table(col).OfType<JsonObject>().FirstOrDefault(o => key.All(n => StringOf(o, n) == StringOf(row, n)));
+            if (old != null) Table(col).Remove(old);
+            Table(col).Add(row);
         }
 
         foreach (var (path, col) in Lists)
-            app.MapGet("/" + path, (HttpRequest r) => L(() => Rows(Of(col, K(r)))));
+            app.MapGet("/" + path, (HttpRequest r) => Locked(() => Rows(EventRows(col, EventIdOf(r)))));
 
         // Client.
-        app.MapGet("/GetSplasByClient", (HttpRequest r) => L(() =>
+        app.MapGet("/GetSplasByClient", (HttpRequest r) => Locked(() =>
         {
-            var c = Col("Clients").OfType<JsonObject>().FirstOrDefault(o => I(o, "ClientId") == QI(r, "ClientId"));
+            var c = Table("Clients").OfType<JsonObject>().FirstOrDefault(o => IntOf(o, "ClientId") == QueryInt(r, "ClientId"));
             return c == null ? null : Pick(c, "ClientId", "Name", "Splash");
         }));
-        app.MapGet("/GetClient", (HttpRequest r) => L(() =>
+        app.MapGet("/GetClient", (HttpRequest r) => Locked(() =>
         {
-            var c = Col("Clients").OfType<JsonObject>().FirstOrDefault(o => I(o, "ClientId") == QI(r, "ClientId"));
+            var c = Table("Clients").OfType<JsonObject>().FirstOrDefault(o => IntOf(o, "ClientId") == QueryInt(r, "ClientId"));
             if (c == null) return null;
             var o = Pick(c, "ClientId", "Name", "Splash");
-            o["Events"] = new JsonArray(Col("Events").OfType<JsonObject>().Where(e => I(e, "ClientId") == I(c, "ClientId"))
+            o["Events"] = new JsonArray(Table("Events").OfType<JsonObject>().Where(e => IntOf(e, "ClientId") == IntOf(c, "ClientId"))
                 .Select(e => (JsonNode)AsEvent(r, e)).ToArray());
             return o;
         }));
 
         // Event and versions.
-        app.MapGet("/GetAllEvent", (HttpRequest r) => L(() =>
-            new JsonArray(Of("Events", K(r)).Select(e => (JsonNode)AsEventModel(r, e)).ToArray())));
-        app.MapGet("/GetVersionsByEntity", (HttpRequest r) => L(() =>
+        app.MapGet("/GetAllEvent", (HttpRequest r) => Locked(() =>
+            new JsonArray(EventRows("Events", EventIdOf(r)).Select(e => (JsonNode)AsEventModel(r, e)).ToArray())));
+        app.MapGet("/GetVersionsByEntity", (HttpRequest r) => Locked(() =>
         {
-            var v = Of("VersionsApp", K(r)).FirstOrDefault(o => S(o, "EntityModel") == Q(r, "Entity"));
+            var v = EventRows("VersionsApp", EventIdOf(r)).FirstOrDefault(o => StringOf(o, "EntityModel") == Query(r, "Entity"));
             return v == null ? null : Strip(v, "EventId");
         }));
 
         // Speakers.
-        app.MapGet("/GetAddCalificationByConferencist", (HttpRequest r) => L(() => Rate(r, "ConferencistRatings", "ConferencistId")));
-        app.MapGet("/GetAddCalificationBySchedule", (HttpRequest r) => L(() => Rate(r, "ScheduleRatings", "ScheduleId")));
+        app.MapGet("/GetAddCalificationByConferencist", (HttpRequest r) => Locked(() => Rate(r, "ConferencistRatings", "ConferencistId")));
+        app.MapGet("/GetAddCalificationBySchedule", (HttpRequest r) => Locked(() => Rate(r, "ScheduleRatings", "ScheduleId")));
         JsonNode Rate(HttpRequest r, string col, string idName)
         {
             Upsert(col, new JsonObject
             {
-                ["EventId"] = K(r), ["UserId"] = Q(r, "UserId") ?? "", [idName] = QI(r, idName) ?? 0, ["Value"] = QI(r, "Value") ?? 0,
+                ["EventId"] = EventIdOf(r), ["UserId"] = Query(r, "UserId") ?? "", [idName] = QueryInt(r, idName) ?? 0, ["Value"] = QueryInt(r, "Value") ?? 0,
             }, "EventId", "UserId", idName);
             return true;
         }
-        app.MapGet("/GetConferencistBySchedule", (HttpRequest r) => L(() =>
+        app.MapGet("/GetConferencistBySchedule", (HttpRequest r) => Locked(() =>
         {
-            int k = K(r);
-            var ids = Of("ScheduleConferencists", k).Where(l => I(l, "ScheduleId") == QI(r, "ScheduleId")).Select(l => I(l, "ConferencistId")).ToHashSet();
-            return Rows(Of("Conferencists", k).Where(c => ids.Contains(I(c, "ConferencistId"))));
+            int k = EventIdOf(r);
+            var ids = EventRows("ScheduleConferencists", k).Where(l => IntOf(l, "ScheduleId") == QueryInt(r, "ScheduleId")).Select(l => IntOf(l, "ConferencistId")).ToHashSet();
+            return Rows(EventRows("Conferencists", k).Where(c => ids.Contains(IntOf(c, "ConferencistId"))));
         }));
-        app.MapGet("/GetScheduleByConferencist", (HttpRequest r) => L(() =>
+        app.MapGet("/GetScheduleByConferencist", (HttpRequest r) => Locked(() =>
         {
-            int k = K(r);
-            var ids = Of("ScheduleConferencists", k).Where(l => I(l, "ConferencistId") == QI(r, "ConferencistId")).Select(l => I(l, "ScheduleId")).ToHashSet();
-            return Rows(Of("Schedules", k).Where(s => ids.Contains(I(s, "ScheduleId"))));
+            int k = EventIdOf(r);
+            var ids = EventRows("ScheduleConferencists", k).Where(l => IntOf(l, "ConferencistId") == QueryInt(r, "ConferencistId")).Select(l => IntOf(l, "ScheduleId")).ToHashSet();
+            return Rows(EventRows("Schedules", k).Where(s => ids.Contains(IntOf(s, "ScheduleId"))));
         }));
-        app.MapGet("/GetConferencistById", (HttpRequest r) => L(() =>
+        app.MapGet("/GetConferencistById", (HttpRequest r) => Locked(() =>
         {
-            var c = Of("Conferencists", K(r)).FirstOrDefault(o => I(o, "ConferencistId") == QI(r, "id"));
+            var c = EventRows("Conferencists", EventIdOf(r)).FirstOrDefault(o => IntOf(o, "ConferencistId") == QueryInt(r, "id"));
             return c == null ? null : Strip(c, "EventId");
         }));
         // PUT ModifyConferencist?id=<id>&EventId=<K> updates; PUT AddConferencist?id=<id>&EventId=<K> adds.
         app.MapPut("/ModifyConferencist", async (HttpRequest r) =>
         {
             var body = await Body(r);
-            int k = K(r), id = QI(r, "id") ?? -1;
+            int k = EventIdOf(r), id = QueryInt(r, "id") ?? -1;
             lock (gate)
             {
-                var c = Of("Conferencists", k).FirstOrDefault(o => I(o, "ConferencistId") == id);
+                var c = EventRows("Conferencists", k).FirstOrDefault(o => IntOf(o, "ConferencistId") == id);
                 if (body == null || c == null) return Results.NotFound();
                 CopySpeaker(body, c);
                 Bump(k, "Conferencist");
@@ -175,29 +175,29 @@ public static class StandInServer
         app.MapPut("/AddConferencist", async (HttpRequest r) =>
         {
             var body = await Body(r);
-            int k = K(r), id = QI(r, "id") ?? -1;
+            int k = EventIdOf(r), id = QueryInt(r, "id") ?? -1;
             lock (gate)
             {
                 if (body == null || Event(k) == null) return Results.NotFound();
-                if (id <= 0 || Of("Conferencists", k).Any(o => I(o, "ConferencistId") == id)) return Results.Conflict();
+                if (id <= 0 || EventRows("Conferencists", k).Any(o => IntOf(o, "ConferencistId") == id)) return Results.Conflict();
                 var c = new JsonObject { ["EventId"] = k, ["ConferencistId"] = id };
                 CopySpeaker(body, c);
-                Col("Conferencists").Add(c);
+                Table("Conferencists").Add(c);
                 Bump(k, "Conferencist");
                 return Json(true);
             }
         });
 
         // Schedules by day (the other schedule endpoints are above or in Lists).
-        app.MapGet("/GetAllScheduleByDay", (HttpRequest r) => L(() =>
+        app.MapGet("/GetAllScheduleByDay", (HttpRequest r) => Locked(() =>
         {
             // Day is sent unescaped, so it is everything between "Day=" and the last "&EventId=".
             var qs = r.QueryString.Value ?? "";
             int a = qs.IndexOf("Day=", StringComparison.OrdinalIgnoreCase), b = qs.LastIndexOf("&EventId=", StringComparison.OrdinalIgnoreCase);
-            var day = a >= 0 && b > a ? Uri.UnescapeDataString(qs[(a + 4)..b]) : Q(r, "Day") ?? "";
-            return Rows(Of("Schedules", K(r))
-                .Where(s => string.Equals(S(s, "DayDescription").Trim(), day.Trim(), StringComparison.OrdinalIgnoreCase))
-                .OrderBy(s => S(s, "StartingHour"), StringComparer.Ordinal));
+            var day = a >= 0 && b > a ? Uri.UnescapeDataString(qs[(a + 4)..b]) : Query(r, "Day") ?? "";
+            return Rows(EventRows("Schedules", EventIdOf(r))
+                .Where(s => string.Equals(StringOf(s, "DayDescription").Trim(), day.Trim(), StringComparison.OrdinalIgnoreCase))
+                .OrderBy(s => StringOf(s, "StartingHour"), StringComparer.Ordinal));
         }));
 
         // Installations: answers exactly true (false for an unknown event).
@@ -205,29 +205,29 @@ public static class StandInServer
         {
             lock (gate)
             {
-                int k = K(r);
+                int k = EventIdOf(r);
                 if (Event(k) == null) return Results.Text("false");
                 Upsert("Installations", new JsonObject
                 {
-                    ["EventId"] = k, ["UserId"] = Q(r, "UserId") ?? "", ["TypeDevice"] = Q(r, "TypeDevice") ?? "",
+                    ["EventId"] = k, ["UserId"] = Query(r, "UserId") ?? "", ["TypeDevice"] = Query(r, "TypeDevice") ?? "",
                 }, "EventId", "UserId", "TypeDevice");
                 return Results.Text("true");
             }
         });
 
         // Persons, login and profile.
-        app.MapGet("/GetAllPerson", (HttpRequest r) => L(() =>
-            new JsonArray(Of("Persons", K(r)).Select(p => (JsonNode)AsPersonModel(p)).ToArray())));
-        app.MapGet("/Login", (HttpRequest r) => L(() =>
+        app.MapGet("/GetAllPerson", (HttpRequest r) => Locked(() =>
+            new JsonArray(EventRows("Persons", EventIdOf(r)).Select(p => (JsonNode)AsPersonModel(p)).ToArray())));
+        app.MapGet("/Login", (HttpRequest r) => Locked(() =>
         {
-            var email = (Q(r, "Email") ?? "").Trim();
-            var p = Of("Persons", K(r)).FirstOrDefault(o =>
-                string.Equals(S(o, "Email").Trim(), email, StringComparison.OrdinalIgnoreCase) && S(o, "Password") == Q(r, "Password"));
+            var email = (Query(r, "Email") ?? "").Trim();
+            var p = EventRows("Persons", EventIdOf(r)).FirstOrDefault(o =>
+                string.Equals(StringOf(o, "Email").Trim(), email, StringComparison.OrdinalIgnoreCase) && StringOf(o, "Password") == Query(r, "Password"));
             return p == null ? null : Pick(p, PersonKeys);
         }));
-        app.MapGet("/GetPersonById", (HttpRequest r) => L(() =>
+        app.MapGet("/GetPersonById", (HttpRequest r) => Locked(() =>
         {
-            var p = PersonOf(K(r), QI(r, "PersonId"));
+            var p = PersonOf(EventIdOf(r), QueryInt(r, "PersonId"));
             return p == null ? null : Pick(p, PersonKeys);
         }));
         app.MapPut("/UpdatePerson", async (HttpRequest r) =>
@@ -235,34 +235,34 @@ public static class StandInServer
             var body = await Body(r);
             lock (gate)
             {
-                var p = body == null ? null : PersonOf(K(r), I(body, "PersonId"));
+                var p = body == null ? null : PersonOf(EventIdOf(r), IntOf(body, "PersonId"));
                 if (p == null) return Json(Resp(false, 0, "Persona no encontrada"));
                 foreach (var key in new[] { "Names", "Surnames", "Email", "Phone", "Company" })
                     if (body[key] is JsonValue v) p[key] = v.ToString();
                 return Json(Resp(true, 1, "Datos actualizados"));
             }
         });
-        app.MapGet("/ChangePassword", (HttpRequest r) => L(() =>
+        app.MapGet("/ChangePassword", (HttpRequest r) => Locked(() =>
         {
-            var p = PersonOf(K(r), QI(r, "PersonId"));
+            var p = PersonOf(EventIdOf(r), QueryInt(r, "PersonId"));
             if (p == null) return Resp(false, 0, "Persona no encontrada");
-            if (S(p, "Password") != Q(r, "Password")) return Resp(false, 0, "Contraseña actual incorrecta");
-            if (string.IsNullOrEmpty(Q(r, "NewPassword"))) return Resp(false, 0, "La nueva contraseña está vacía");
-            p["Password"] = Q(r, "NewPassword");
+            if (StringOf(p, "Password") != Query(r, "Password")) return Resp(false, 0, "Contraseña actual incorrecta");
+            if (string.IsNullOrEmpty(Query(r, "NewPassword"))) return Resp(false, 0, "La nueva contraseña está vacía");
+            p["Password"] = Query(r, "NewPassword");
             return Resp(true, 1, "Contraseña actualizada");
         }));
 
         // Votes.
-        app.MapGet("/GetAllAnswer", (HttpRequest r) => L(() => Rows(Of("Answers", K(r)).Where(a => I(a, "QuestionId") == QI(r, "QuestionId")))));
-        app.MapGet("/AddQuestionAnswer", (HttpRequest r) => L(() =>
+        app.MapGet("/GetAllAnswer", (HttpRequest r) => Locked(() => Rows(EventRows("Answers", EventIdOf(r)).Where(a => IntOf(a, "QuestionId") == QueryInt(r, "QuestionId")))));
+        app.MapGet("/AddQuestionAnswer", (HttpRequest r) => Locked(() =>
         {
-            int k = K(r);
-            int? pid = QI(r, "PersonId"), qid = QI(r, "QuestionId"), aid = QI(r, "AnswerId");
-            if (PersonOf(k, pid) == null || !Of("Answers", k).Any(a => I(a, "AnswerId") == aid && I(a, "QuestionId") == qid))
+            int k = EventIdOf(r);
+            int? pid = QueryInt(r, "PersonId"), qid = QueryInt(r, "QuestionId"), aid = QueryInt(r, "AnswerId");
+            if (PersonOf(k, pid) == null || !EventRows("Answers", k).Any(a => IntOf(a, "AnswerId") == aid && IntOf(a, "QuestionId") == qid))
                 return Resp(false, 0, "Pregunta o respuesta no encontrada");
-            if (Of("Votes", k).Any(v => I(v, "PersonId") == pid && I(v, "QuestionId") == qid))
+            if (EventRows("Votes", k).Any(v => IntOf(v, "PersonId") == pid && IntOf(v, "QuestionId") == qid))
                 return Resp(false, 2, "Ya respondió esta pregunta");
-            Col("Votes").Add(new JsonObject { ["EventId"] = k, ["PersonId"] = pid, ["QuestionId"] = qid, ["AnswerId"] = aid });
+            Table("Votes").Add(new JsonObject { ["EventId"] = k, ["PersonId"] = pid, ["QuestionId"] = qid, ["AnswerId"] = aid });
             return Resp(true, 1, "Respuesta registrada");
         }));
 
@@ -272,14 +272,14 @@ public static class StandInServer
             var body = await Body(r);
             lock (gate)
             {
-                int k = K(r);
+                int k = EventIdOf(r);
                 var photo = body?["Photo"] is JsonValue ph ? ph.ToString() : body?["NewPhoto"] is JsonValue np ? np.ToString() : "";
                 if (Event(k) == null || string.IsNullOrEmpty(photo)) return Json(Resp(false, 0, "Evento o foto no válidos"));
-                int id = Col("Gallery").OfType<JsonObject>().Select(g => I(g, "GaleryId")).DefaultIfEmpty(0).Max() + 1;
-                Col("Gallery").Add(new JsonObject
+                int id = Table("Gallery").OfType<JsonObject>().Select(g => IntOf(g, "GaleryId")).DefaultIfEmpty(0).Max() + 1;
+                Table("Gallery").Add(new JsonObject
                 {
-                    ["EventId"] = k, ["GaleryId"] = id, ["Photo"] = photo, ["PersonId"] = I(body, "PersonId"), ["Visible"] = true,
-                    ["Title"] = S(body, "Title"), ["Description"] = S(body, "Description"),
+                    ["EventId"] = k, ["GaleryId"] = id, ["Photo"] = photo, ["PersonId"] = IntOf(body, "PersonId"), ["Visible"] = true,
+                    ["Title"] = StringOf(body, "Title"), ["Description"] = StringOf(body, "Description"),
                 });
                 Bump(k, "Galery");
                 return Json(Resp(true, id, "Foto publicada"));
@@ -288,24 +288,24 @@ public static class StandInServer
 
         // Badge printing: 1 new request (printer assigned at once), 2 printed at registration,
         // 3 already requested from a device (Message = printer), 0 unknown person or event.
-        app.MapGet("/PrintBadge", (HttpRequest r) => L(() =>
+        app.MapGet("/PrintBadge", (HttpRequest r) => Locked(() =>
         {
-            int k = QI(r, "EventIdApp") ?? -1;
-            var manager = Q(r, "EventIdEventManager")?.Trim();
-            var p = PersonOf(k, QI(r, "PersonId"));
+            int k = QueryInt(r, "EventIdApp") ?? -1;
+            var manager = Query(r, "EventIdEventManager")?.Trim();
+            var p = PersonOf(k, QueryInt(r, "PersonId"));
             if (Event(k) == null || p == null || (!string.IsNullOrEmpty(manager) && manager != k.ToString(CultureInfo.InvariantCulture)))
                 return Resp(false, 0, "Persona o evento no encontrado");
-            if (B(p, "PrintedAtRegistration")) return Resp(true, 2, "Escarapela impresa en el registro");
-            var job = Of("PrintJobs", k).FirstOrDefault(j => I(j, "PersonId") == I(p, "PersonId"));
-            if (job != null) return Resp(true, 3, S(job, "NamePrint"));
-            var printer = Col("Printers").FirstOrDefault()?.ToString() ?? "Impresora 1";
-            Col("PrintJobs").Add(new JsonObject { ["EventId"] = k, ["PersonId"] = I(p, "PersonId"), ["NamePrint"] = printer });
+            if (BoolOf(p, "PrintedAtRegistration")) return Resp(true, 2, "Escarapela impresa en el registro");
+            var job = EventRows("PrintJobs", k).FirstOrDefault(j => IntOf(j, "PersonId") == IntOf(p, "PersonId"));
+            if (job != null) return Resp(true, 3, StringOf(job, "NamePrint"));
+            var printer = Table("Printers").FirstOrDefault()?.ToString() ?? "Impresora 1";
+            Table("PrintJobs").Add(new JsonObject { ["EventId"] = k, ["PersonId"] = IntOf(p, "PersonId"), ["NamePrint"] = printer });
             return Resp(true, 1, "Solicitud de impresión recibida");
         }));
-        app.MapGet("/GetPrintByUser", (HttpRequest r) => L(() =>
+        app.MapGet("/GetPrintByUser", (HttpRequest r) => Locked(() =>
         {
-            var job = Of("PrintJobs", K(r)).FirstOrDefault(j => I(j, "PersonId") == QI(r, "PersonId"));
-            return new JsonObject { ["NamePrint"] = job == null ? "" : S(job, "NamePrint") };
+            var job = EventRows("PrintJobs", EventIdOf(r)).FirstOrDefault(j => IntOf(j, "PersonId") == QueryInt(r, "PersonId"));
+            return new JsonObject { ["NamePrint"] = job == null ? "" : StringOf(job, "NamePrint") };
         }));
     }
 
@@ -317,13 +317,13 @@ public static class StandInServer
             if (v is JsonValue) to[key] = v.ToString();
             else if (!to.ContainsKey(key)) to[key] = "";
         }
-        if (string.IsNullOrEmpty(S(to, "NameKey")) && S(to, "Name").Length > 0) to["NameKey"] = S(to, "Name")[..1].ToUpperInvariant();
+        if (string.IsNullOrEmpty(StringOf(to, "NameKey")) && StringOf(to, "Name").Length > 0) to["NameKey"] = StringOf(to, "Name")[..1].ToUpperInvariant();
     }
 
     // --- small helpers -------------------------------------------------------------------------------------------
 
     /// <summary>Query value parsed by hand from the raw query (empty "&&" segments skipped, '+' kept, name case-insensitive).</summary>
-    static string Q(HttpRequest r, string name)
+    static string Query(HttpRequest r, string name)
     {
         foreach (var part in (r.QueryString.Value ?? "").TrimStart('?').Split('&'))
         {
@@ -333,8 +333,8 @@ public static class StandInServer
         }
         return null;
     }
-    static int? QI(HttpRequest r, string name) => int.TryParse(Q(r, name)?.Trim(), out var v) ? v : null;
-    static int K(HttpRequest r) => QI(r, "EventId") ?? -1;
+    static int? QueryInt(HttpRequest r, string name) => int.TryParse(Query(r, name)?.Trim(), out var v) ? v : null;
+    static int EventIdOf(HttpRequest r) => QueryInt(r, "EventId") ?? -1;
 
     static async Task<JsonObject> Body(HttpRequest r)
     {
@@ -342,10 +342,10 @@ public static class StandInServer
         catch (JsonException) { return null; }
     }
 
-    static int I(JsonObject o, string key) => o[key] is JsonValue v && v.TryGetValue<int>(out var i) ? i
+    static int IntOf(JsonObject o, string key) => o[key] is JsonValue v && v.TryGetValue<int>(out var i) ? i
         : int.TryParse(o[key]?.ToString(), out i) ? i : 0;
-    static string S(JsonObject o, string key) => o[key] is JsonValue v ? v.ToString() : "";
-    static bool B(JsonObject o, string key) => o[key] is JsonValue v && v.TryGetValue<bool>(out var b) && b;
+    static string StringOf(JsonObject o, string key) => o[key] is JsonValue v ? v.ToString() : "";
+    static bool BoolOf(JsonObject o, string key) => o[key] is JsonValue v && v.TryGetValue<bool>(out var b) && b;
 
     static JsonObject Pick(JsonObject o, params string[] keys) =>
         new(keys.Where(o.ContainsKey).Select(k => KeyValuePair.Create(k, o[k]?.DeepClone())));
